@@ -143,6 +143,7 @@ namespace LockFolder
             base.Controls.Add(this.btnActive);
             base.Controls.Add(this.btnLock);
             this.ForeColor = SystemColors.ActiveCaptionText;
+            base.KeyPreview = true;
             base.Icon = (Icon)resources.GetObject("$this.Icon");
             base.MaximizeBox = false;
             base.MinimizeBox = false;

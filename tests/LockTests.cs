@@ -4,6 +4,7 @@ namespace LockFolder.Tests
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using System.Windows.Forms;
     using Xunit;
 
@@ -77,6 +78,22 @@ namespace LockFolder.Tests
             Assert.Equal(new[] { "" }, Click("btnLock", "Plans"));
             Assert.False(Directory.Exists(path));
             Assert.Equal("kept", File.ReadAllText(Path.Combine(path + Suffix, "note.txt")));
+        }
+
+        [Fact]
+        public void CtrlLOnTheFocusedButtonShowsAGreeting()
+        {
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            // L alone shows nothing; only Ctrl+L opens a box.
+            Assert.Single(Drive(form =>
+            {
+                foreach (Keys keys in new[] { Keys.L, Keys.Control | Keys.L })
+                {
+                    Message key = Message.Create(form.ActiveControl.Handle, 0x100, (IntPtr)(int)keys, IntPtr.Zero);
+                    wndProc.Invoke(form.ActiveControl, new object[] { key });
+                }
+            }, null));
         }
 
         [Fact]
