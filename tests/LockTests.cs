@@ -71,13 +71,18 @@ namespace LockFolder.Tests
         }
 
         [Fact]
-        public void LockAddsTheSuffixToThePickedFolder()
+        public void LockAddsTheSuffixOrShowsTheError()
         {
             string path = Folder("Plans");
 
             Assert.Equal(new[] { "" }, Click("btnLock", "Plans"));
             Assert.False(Directory.Exists(path));
             Assert.Equal("kept", File.ReadAllText(Path.Combine(path + Suffix, "note.txt")));
+
+            // A locked twin already stands there: the rename fails and the folder stays.
+            Folder("Plans");
+            Assert.Equal(new[] { "Important" }, Click("btnLock", "Plans"));
+            Assert.True(Directory.Exists(path));
         }
 
         [Fact]
