@@ -22,7 +22,7 @@ namespace LockFolder
         private void LockFo()
         {
             // Cancelling the picker leaves everything untouched.
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             if (fbd.ShowDialog() == DialogResult.OK)
             {
                 DirectoryInfo dir = new DirectoryInfo(fbd.SelectedPath);
@@ -51,7 +51,7 @@ namespace LockFolder
         //UnlockFolder
         private void UnLockFo()
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             if (fbd.ShowDialog() == DialogResult.OK)
             {
                 DirectoryInfo dir = new DirectoryInfo(fbd.SelectedPath);
