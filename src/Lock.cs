@@ -30,12 +30,12 @@ namespace LockFolder
                 // The suffix is added to the full path, so the folder keeps its parent and only
                 // its name grows. UnLockFo strips this exact string, so the two literals must stay
                 // identical.
-                string newpath = folderpath.ToString() + ".{2559a1f2-21d7-11d4-bdaf-00c04f60b9f0}";
+                string newpath = folderpath + ".{2559a1f2-21d7-11d4-bdaf-00c04f60b9f0}";
 
 
                 try
                 {
-                    Directory.Move(folderpath.ToString(), newpath.ToString());
+                    Directory.Move(folderpath, newpath);
                     MessageBox.Show("Lock folder successful!");
                 }
                 catch
@@ -59,14 +59,14 @@ namespace LockFolder
                 // Replace removes every occurrence, not only a trailing one. If the chosen folder
                 // lacks the suffix, newpath equals folderpath, and the move throws into the catch
                 // below.
-                string newpath = folderpath.ToString().Replace(".{2559a1f2-21d7-11d4-bdaf-00c04f60b9f0}", "");
+                string newpath = folderpath.Replace(".{2559a1f2-21d7-11d4-bdaf-00c04f60b9f0}", "");
 
 
 
                 try
                 {
 
-                    Directory.Move(folderpath.ToString(), newpath.ToString());
+                    Directory.Move(folderpath, newpath);
                     MessageBox.Show("Unlock folder successful!");
                 }
                 catch
