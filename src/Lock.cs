@@ -120,7 +120,7 @@ namespace LockFolder
             this.btnLock.ForeColor = SystemColors.ButtonHighlight;
             this.btnLock.Location = new Point(12, 12);
             this.btnLock.Name = "btnLock";
-            this.btnLock.Size = new Size(0x56, 0x26);
+            this.btnLock.Size = new Size(86, 38);
             this.btnLock.TabIndex = 0;
             this.btnLock.Text = "Lock";
             this.btnLock.UseVisualStyleBackColor = false;
@@ -130,7 +130,7 @@ namespace LockFolder
             this.btnActive.ForeColor = SystemColors.ButtonHighlight;
             this.btnActive.Location = new Point(120, 12);
             this.btnActive.Name = "btnActive";
-            this.btnActive.Size = new Size(0x56, 0x26);
+            this.btnActive.Size = new Size(86, 38);
             this.btnActive.TabIndex = 1;
             this.btnActive.Text = "Active";
             this.btnActive.UseVisualStyleBackColor = false;
@@ -139,7 +139,7 @@ namespace LockFolder
             base.AutoScaleMode = AutoScaleMode.Font;
             base.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             this.BackColor = Color.Black;
-            base.ClientSize = new Size(0xdd, 70);
+            base.ClientSize = new Size(221, 70);
             base.Controls.Add(this.btnActive);
             base.Controls.Add(this.btnLock);
             this.ForeColor = SystemColors.ActiveCaptionText;
